@@ -92,8 +92,7 @@ namespace ELOS
         private void getAdmin_Click(object sender, EventArgs e)
         {
             // With nothing selected, SelectedItem is null and ToString throws, so the catch sets
-            // the placeholder text. The catch does not clear ELOAdminSID, so a SID from an earlier
-            // pick stays in place.
+            // the placeholder text and clears ELOAdminSID, so no SID from an earlier pick stays.
             try
             {
                 ELOAdmin.Text = ADGrouplist.SelectedItem.ToString();
@@ -104,13 +103,14 @@ namespace ELOS
             catch  //Minor catch if no items selected in group list
             {
                 ELOAdmin.Text = "No group selected.";
+                ELOAdminSID = "";
             }
             
         }
         //For clicking on selected group in list and trensform it to ELO User
         private void getUser_Click(object sender, EventArgs e)
         {
-            // Same as the admin pick. The catch leaves ELOUserSID unchanged.
+            // Same as the admin pick. The catch clears ELOUserSID.
             try
             {
                 ELOUser.Text = ADGrouplist.SelectedItem.ToString();
@@ -121,6 +121,7 @@ namespace ELOS
             catch       // Minor catch if no items selected in group list
             {
                 ELOUser.Text = "No group selected.";
+                ELOUserSID = "";
             }
         }
         //Button to allow user to select the axchiving folder.
