@@ -185,16 +185,17 @@ namespace ELOS
                 ELOGobal.Text = "Error no folder selected";
             }
 
-            // Missing SIDs are only reported. They do not stop the test, because cont is left
-            // unchanged.
+            // Missing SIDs stop the test like the blank fields above.
             if (ELOAdminSID.Length == 0)
             {
+                cont = false;
                 listBox1.Items.Add("Error in selecting admin-group.");
                 listBox1.Items.Add("Please select group via the group-list.");
             }
 
             if (ELOUserSID.Length == 0)
             {
+                cont = false;
                 listBox1.Items.Add("Error in selecting user-group.");
                 listBox1.Items.Add("Please select group via the group-list.");
             }
@@ -442,7 +443,7 @@ namespace ELOS
                     }
 
                    //Set the correct rights needed for it work.
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.None , PropagationFlags.InheritOnly, AccessControlType.Allow));
+                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.None , PropagationFlags.None, AccessControlType.Allow));
                     // Together with the line above, this adds three admin rules that differ only
                     // in inheritance flags: one with no inheritance, one for subfolders and one
                     // for files.
@@ -468,13 +469,13 @@ namespace ELOS
                     }
 
                     //Set the correct rights needed for it work.
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.None , PropagationFlags.InheritOnly, AccessControlType.Allow));
+                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.None , PropagationFlags.None, AccessControlType.Allow));
                     dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.ContainerInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
                     dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
 
                     // The user group gets read and execute access, with the same three inheritance
                     // variants as the admin group.
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOUserSID), FileSystemRights.ReadAndExecute, InheritanceFlags.None , PropagationFlags.InheritOnly, AccessControlType.Allow));
+                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOUserSID), FileSystemRights.ReadAndExecute, InheritanceFlags.None , PropagationFlags.None, AccessControlType.Allow));
                     dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOUserSID), FileSystemRights.ReadAndExecute, InheritanceFlags.ContainerInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
                     dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOUserSID), FileSystemRights.ReadAndExecute, InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
                     // Set the new access settings.
