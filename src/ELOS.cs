@@ -221,7 +221,8 @@ namespace ELOS
                         }
                         else
                         {
-                            if (rules[0].IdentityReference.ToString().Equals(ELOAdminSID))
+                            // A folder without rules has no admin group either.
+                            if (rules.Count > 0 && rules[0].IdentityReference.ToString().Equals(ELOAdminSID))
                             {
                                 count = 0;
                                 // Copies the rules into an array so they can be read by position.
@@ -250,16 +251,16 @@ namespace ELOS
                         rules = Dsecurity.GetAccessRules(true, true, typeof(System.Security.Principal.SecurityIdentifier));
                         // The global folder may carry at most two rules: one for the admin group
                         // and one for the user group, in either order. The two branches below
-                        // cover each order.
+                        // cover each order; a missing rule counts as the wrong group.
                         if (rules.Count > 2)
                         {
                             fouls.Add(11); //To many groups or users in identifire list
                         }
                         else
                         {
-                            if (rules[0].IdentityReference.ToString().Equals(ELOAdminSID))
+                            if (rules.Count > 0 && rules[0].IdentityReference.ToString().Equals(ELOAdminSID))
                             {
-                                if (rules[1].IdentityReference.ToString().Equals(ELOUserSID))
+                                if (rules.Count > 1 && rules[1].IdentityReference.ToString().Equals(ELOUserSID))
                                 {
                                     count = 0;
                                     FileSystemAccessRule[] users = new FileSystemAccessRule[rules.Count];
@@ -297,7 +298,7 @@ namespace ELOS
                             {
                                 // In this branch the admin group is the second rule, so the
                                 // indexes used for the checks are swapped.
-                                if (rules[1].IdentityReference.ToString().Equals(ELOAdminSID))
+                                if (rules.Count > 1 && rules[1].IdentityReference.ToString().Equals(ELOAdminSID))
                                 {
                                     if (rules[0].IdentityReference.ToString().Equals(ELOUserSID))
                                     {

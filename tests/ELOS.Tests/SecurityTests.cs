@@ -63,6 +63,21 @@ namespace ELOS.Tests
             Assert.False(window.Control<Button>("Correct").Visible);
         }
 
+        [Theory]
+        [InlineData(null, "D:(A;OICI;FA;;;" + Admin + ")", "ERROR: The group assigned to the ELO archive is not the selected ELO Admin group.", "ERROR: The group assigned to the ELO Gobal-folder is not the selected ELO user-group.")]
+        [InlineData("D:(A;OICI;FA;;;" + Admin + ")", "D:(A;OICI;0x1200a9;;;" + User + ")", "CORRECT: ELO arhive has the correct setup.", "ERROR: The group assigned to the ELO Gobal-folder is not the selected ELO Admin group.")]
+        public void MissingRulesAreErrors(string archiveRules, string globalRules, string archiveFinding, string globalFinding)
+        {
+            if (archiveRules != null)
+            {
+                SetRules(archive, archiveRules);
+            }
+            SetRules(global, globalRules);
+            Test();
+            Assert.Equal(new[] { archiveFinding, globalFinding }, window.Output);
+            Assert.True(window.Control<Button>("Correct").Visible);
+        }
+
         [Fact]
         public void FoldersSetWrongAreCorrected()
         {
