@@ -433,8 +433,9 @@ namespace ELOS
                     // Get the existing security from the archive folder.
                     DirectoryInfo dInfo = new DirectoryInfo(ELOArchive.Text);
                     DirectorySecurity dSecurity = dInfo.GetAccessControl();
-                    // Reads both explicit and inherited rules. RemoveAccessRule can only take away
-                    // explicit entries from this security object.
+                    // RemoveAccessRule can only take away explicit entries, so inheritance is
+                    // turned off first, which drops the inherited ones.
+                    dSecurity.SetAccessRuleProtection(true, false);
                     AuthorizationRuleCollection AR = dSecurity.GetAccessRules(true, true, typeof(System.Security.Principal.SecurityIdentifier));
 
                     //Clear all existing AD 
@@ -461,6 +462,7 @@ namespace ELOS
                     // Get the existing security from the global folder.
                     DirectoryInfo dInfo = new DirectoryInfo(ELOGobal.Text);
                     DirectorySecurity dSecurity = dInfo.GetAccessControl();
+                    dSecurity.SetAccessRuleProtection(true, false);
                     AuthorizationRuleCollection AR = dSecurity.GetAccessRules(true, true, typeof(System.Security.Principal.SecurityIdentifier));
 
                     //Clear all existing AD 

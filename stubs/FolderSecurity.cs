@@ -1,7 +1,8 @@
 // Stand-in for Windows folder security, compiled only off Windows, where Mono throws
 // PlatformNotSupportedException. A folder's rules are its DACL as SDDL text, for example
 // D:(A;OICI;FA;;;S-1-5-21-1721254763-462695806-1538882281-1101), kept in the folder's extended
-// attribute user.elos.acl; a folder without it has no rules. Rules are added, merged and removed
+// attribute user.elos.acl; a folder without it has no rules. A DACL protected from inheritance
+// carries SDDL's P flag (D:P(...)). Rules are added, merged and removed
 // as Windows does. Only the members that ELOS calls are here; the real
 // System.Security.AccessControl types serve the rest.
 using System;
@@ -50,7 +51,7 @@ namespace ELOS
                 }
                 return new DirectorySecurity(null);
             }
-            return new DirectorySecurity(new RawSecurityDescriptor(Encoding.UTF8.GetString(sddl)).DiscretionaryAcl);
+            return new DirectorySecurity(new RawSecurityDescriptor(Encoding.UTF8.GetString(sddl)));
         }
 
         public void SetAccessControl(DirectorySecurity directorySecurity)
@@ -69,13 +70,15 @@ namespace ELOS
         /// The folder's entries in order: the explicit ones, then the inherited ones.
         /// </summary>
         readonly List<CommonAce> entries = new List<CommonAce>();
+        bool isProtected;
 
-        internal DirectorySecurity(RawAcl acl)
+        internal DirectorySecurity(RawSecurityDescriptor descriptor)
         {
-            if (acl != null)
+            if (descriptor != null)
             {
                 // Explicit entries stand before inherited ones; the order within each stays.
-                entries.AddRange(acl.Cast<CommonAce>().OrderBy(entry => entry.IsInherited));
+                entries.AddRange(descriptor.DiscretionaryAcl.Cast<CommonAce>().OrderBy(entry => entry.IsInherited));
+                isProtected = (descriptor.ControlFlags & ControlFlags.DiscretionaryAclProtected) != 0;
             }
         }
 
@@ -86,7 +89,25 @@ namespace ELOS
             {
                 acl.InsertAce(acl.Count, entry);
             }
-            return new RawSecurityDescriptor(ControlFlags.DiscretionaryAclPresent, null, null, null, acl);
+            ControlFlags flags = ControlFlags.DiscretionaryAclPresent | (isProtected ? ControlFlags.DiscretionaryAclProtected : ControlFlags.None);
+            return new RawSecurityDescriptor(flags, null, null, null, acl);
+        }
+
+        /// <summary>
+        /// Protects the rules from inheritance, or lets them inherit again. Protecting drops the
+        /// inherited entries, or with preserveInheritance keeps them as explicit ones.
+        /// </summary>
+        public void SetAccessRuleProtection(bool isProtected, bool preserveInheritance)
+        {
+            this.isProtected = isProtected;
+            if (isProtected && preserveInheritance)
+            {
+                entries.ForEach(entry => entry.AceFlags &= ~AceFlags.Inherited);
+            }
+            else if (isProtected)
+            {
+                entries.RemoveAll(entry => entry.IsInherited);
+            }
         }
 
         public AuthorizationRuleCollection GetAccessRules(bool includeExplicit, bool includeInherited, Type targetType)

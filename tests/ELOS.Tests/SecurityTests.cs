@@ -81,7 +81,8 @@ namespace ELOS.Tests
         [Fact]
         public void FoldersSetWrongAreCorrected()
         {
-            SetRules(archive, "D:(A;OICI;FA;;;" + Admin + ")(A;OICI;FA;;;" + User + ")");
+            // The archive's second rule is inherited, the global folder's are explicit.
+            SetRules(archive, "D:(A;OICI;FA;;;" + Admin + ")(A;OICIID;FA;;;" + User + ")");
             SetRules(global, "D:(A;OICI;FA;;;" + Admin + ")(A;OICI;FA;;;" + User + ")");
             Test();
             Assert.Equal(new[]
@@ -93,8 +94,8 @@ namespace ELOS.Tests
             Assert.True(window.Control<Button>("Correct").Visible);
 
             window.Click("Correct");
-            Assert.Equal("D:(A;OICI;FA;;;" + Admin + ")", Rules(archive));
-            Assert.Equal("D:(A;OICI;FA;;;" + Admin + ")(A;OICI;0x1200a9;;;" + User + ")", Rules(global));
+            Assert.Equal("D:P(A;OICI;FA;;;" + Admin + ")", Rules(archive));
+            Assert.Equal("D:P(A;OICI;FA;;;" + Admin + ")(A;OICI;0x1200a9;;;" + User + ")", Rules(global));
             window.Click("test");
             Assert.Equal(AllCorrect, window.Output);
             Assert.False(window.Control<Button>("Correct").Visible);
