@@ -423,71 +423,81 @@ namespace ELOS
         /// </summary>
         private void Correct_Click(object sender, EventArgs e)
         {
-            // A folder with several error codes, for example 14 and 15, is rewritten once for each
-            // code. Every pass gives the same result.
-            foreach (var f in fouls)
+            try
             {
-                //Test is the archive folder
-                if (f > 0 && f < 11)
+                // A folder with several error codes, for example 14 and 15, is rewritten once for each
+                // code. Every pass gives the same result.
+                foreach (var f in fouls)
                 {
-                    // Get the existing security from the archive folder.
-                    DirectoryInfo dInfo = new DirectoryInfo(ELOArchive.Text);
-                    DirectorySecurity dSecurity = dInfo.GetAccessControl();
-                    // RemoveAccessRule can only take away explicit entries, so inheritance is
-                    // turned off first, which drops the inherited ones.
-                    dSecurity.SetAccessRuleProtection(true, false);
-                    AuthorizationRuleCollection AR = dSecurity.GetAccessRules(true, true, typeof(System.Security.Principal.SecurityIdentifier));
-
-                    //Clear all existing AD 
-                    foreach (FileSystemAccessRule FSAR in AR)
+                    //Test is the archive folder
+                    if (f > 0 && f < 11)
                     {
-                        dSecurity.RemoveAccessRule(FSAR);
+                        // Get the existing security from the archive folder.
+                        DirectoryInfo dInfo = new DirectoryInfo(ELOArchive.Text);
+                        DirectorySecurity dSecurity = dInfo.GetAccessControl();
+                        // RemoveAccessRule can only take away explicit entries, so inheritance is
+                        // turned off first, which drops the inherited ones.
+                        dSecurity.SetAccessRuleProtection(true, false);
+                        AuthorizationRuleCollection AR = dSecurity.GetAccessRules(true, true, typeof(System.Security.Principal.SecurityIdentifier));
+
+                        //Clear all existing AD 
+                        foreach (FileSystemAccessRule FSAR in AR)
+                        {
+                            dSecurity.RemoveAccessRule(FSAR);
+                        }
+
+                       //Set the correct rights needed for it work.
+                        dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.None , PropagationFlags.None, AccessControlType.Allow));
+                        // Together with the line above, this adds three admin rules that differ only
+                        // in inheritance flags: one with no inheritance, one for subfolders and one
+                        // for files.
+                        dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.ContainerInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
+                        dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
+
+                        // Set the new access settings.
+                        dInfo.SetAccessControl(dSecurity);
                     }
 
-                   //Set the correct rights needed for it work.
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.None , PropagationFlags.None, AccessControlType.Allow));
-                    // Together with the line above, this adds three admin rules that differ only
-                    // in inheritance flags: one with no inheritance, one for subfolders and one
-                    // for files.
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.ContainerInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
-
-                    // Set the new access settings.
-                    dInfo.SetAccessControl(dSecurity);
-                }
-
-                //The global folder
-                if (f > 10 && f < 21)
-                {
-                    // Get the existing security from the global folder.
-                    DirectoryInfo dInfo = new DirectoryInfo(ELOGobal.Text);
-                    DirectorySecurity dSecurity = dInfo.GetAccessControl();
-                    dSecurity.SetAccessRuleProtection(true, false);
-                    AuthorizationRuleCollection AR = dSecurity.GetAccessRules(true, true, typeof(System.Security.Principal.SecurityIdentifier));
-
-                    //Clear all existing AD 
-                    foreach (FileSystemAccessRule FSAR in AR)
+                    //The global folder
+                    if (f > 10 && f < 21)
                     {
-                        dSecurity.RemoveAccessRule(FSAR);
+                        // Get the existing security from the global folder.
+                        DirectoryInfo dInfo = new DirectoryInfo(ELOGobal.Text);
+                        DirectorySecurity dSecurity = dInfo.GetAccessControl();
+                        dSecurity.SetAccessRuleProtection(true, false);
+                        AuthorizationRuleCollection AR = dSecurity.GetAccessRules(true, true, typeof(System.Security.Principal.SecurityIdentifier));
+
+                        //Clear all existing AD 
+                        foreach (FileSystemAccessRule FSAR in AR)
+                        {
+                            dSecurity.RemoveAccessRule(FSAR);
+                        }
+
+                        //Set the correct rights needed for it work.
+                        dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.None , PropagationFlags.None, AccessControlType.Allow));
+                        dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.ContainerInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
+                        dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
+
+                        // The user group gets read and execute access, with the same three inheritance
+                        // variants as the admin group.
+                        dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOUserSID), FileSystemRights.ReadAndExecute, InheritanceFlags.None , PropagationFlags.None, AccessControlType.Allow));
+                        dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOUserSID), FileSystemRights.ReadAndExecute, InheritanceFlags.ContainerInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
+                        dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOUserSID), FileSystemRights.ReadAndExecute, InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
+                        // Set the new access settings.
+                        dInfo.SetAccessControl(dSecurity);
                     }
-
-                    //Set the correct rights needed for it work.
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.None , PropagationFlags.None, AccessControlType.Allow));
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.ContainerInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOAdminSID), FileSystemRights.FullControl, InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
-
-                    // The user group gets read and execute access, with the same three inheritance
-                    // variants as the admin group.
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOUserSID), FileSystemRights.ReadAndExecute, InheritanceFlags.None , PropagationFlags.None, AccessControlType.Allow));
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOUserSID), FileSystemRights.ReadAndExecute, InheritanceFlags.ContainerInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
-                    dSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(ELOUserSID), FileSystemRights.ReadAndExecute, InheritanceFlags.ObjectInherit, PropagationFlags.InheritOnly, AccessControlType.Allow));
-                    // Set the new access settings.
-                    dInfo.SetAccessControl(dSecurity);
                 }
+
+                // Hidden until the next test run shows errors again.
+                Correct.Visible = false;
             }
 
-            // Hidden until the next test run shows errors again.
-            Correct.Visible = false;
+            catch (Exception ex)
+            {
+                // A failure, for example a group picked without a SID or a folder that cannot
+                // be written, is shown as its message and the Correct button stays.
+                listBox1.Items.Add(ex.Message.ToString());
+            }
         }
     }
 }

@@ -102,6 +102,22 @@ namespace ELOS.Tests
         }
 
         [Fact]
+        public void CorrectWithoutAGroupIsReported()
+        {
+            string wrong = "D:(A;OICI;FA;;;" + Admin + ")(A;OICI;FA;;;" + User + ")";
+            SetRules(archive, wrong);
+            SetRules(global, "D:(A;OICI;FA;;;" + Admin + ")(A;OICI;0x1200a9;;;" + User + ")");
+            Test();
+            // Listing the groups anew leaves none selected, so the admin pick drops its SID.
+            window.Click("getGroups");
+            window.Click("getAdmin");
+            window.Click("Correct");
+            Assert.Single(window.Output);
+            Assert.Equal(wrong, Rules(archive));
+            Assert.True(window.Control<Button>("Correct").Visible);
+        }
+
+        [Fact]
         public void MissingFolderIsReported()
         {
             System.IO.Directory.Delete(global);
