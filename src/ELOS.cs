@@ -65,17 +65,24 @@ namespace ELOS
 
                     // The server name is used as the LDAP path, so an empty or mistyped name fails
                     // here or during FindAll and lands in the catch below.
-                    DirectoryEntry entry = new DirectoryEntry("LDAP://" + ADServer.Text);
-                    DirectorySearcher search = new DirectorySearcher(entry);
-                    search.Filter = "(objectclass=group)";
-                    foreach (SearchResult res in search.FindAll())
+                    // The entry, the searcher and the results hold directory handles, so each is
+                    // disposed when the groups are read.
+                    using (DirectoryEntry entry = new DirectoryEntry("LDAP://" + ADServer.Text))
+                    using (DirectorySearcher search = new DirectorySearcher(entry))
                     {
+                        search.Filter = "(objectclass=group)";
+                        using (SearchResultCollection results = search.FindAll())
+                        {
+                            foreach (SearchResult res in results)
+                            {
                         
-                        ADGrouplist.Items.Add(res.GetDirectoryEntry().Name.ToString());
-                        // objectSid comes back as a binary SID. Converting it to the string form
-                        // lets it be compared with IdentityReference values, which are also read
-                        // as SecurityIdentifier further on.
-                        SID.Add(new SecurityIdentifier((byte[])res.GetDirectoryEntry().Properties["objectSid"][0], 0).Value.ToString());
+                                ADGrouplist.Items.Add(res.GetDirectoryEntry().Name.ToString());
+                                // objectSid comes back as a binary SID. Converting it to the string form
+                                // lets it be compared with IdentityReference values, which are also read
+                                // as SecurityIdentifier further on.
+                                SID.Add(new SecurityIdentifier((byte[])res.GetDirectoryEntry().Properties["objectSid"][0], 0).Value.ToString());
+                            }
+                        }
                     }
                 }
                 //Catch for mindful of miss typing

@@ -1,7 +1,8 @@
 // Stand-in for the System.DirectoryServices classes that ELOS uses, compiled only off Windows.
 // Mono's own System.DirectoryServices hands every attribute value back as text, so objectSid is
 // never a byte[]. These classes speak LDAP through Mono's Novell.Directory.Ldap instead and hand
-// each value back as its raw bytes, as Windows does. Only the members that ELOS calls are here.
+// each value back as its raw bytes, as Windows does. Only the members that ELOS calls are here;
+// each search opens and closes its own connection, so Dispose has nothing to release.
 using System;
 using System.Collections.Generic;
 using Novell.Directory.Ldap;
@@ -12,7 +13,7 @@ namespace ELOS
     /// An entry of the directory: the server named by an "LDAP://host[:port]" path, or one entry
     /// found by a DirectorySearcher.
     /// </summary>
-    public class DirectoryEntry
+    public class DirectoryEntry : IDisposable
     {
         internal readonly string Path;
 
@@ -42,12 +43,16 @@ namespace ELOS
         /// Every value of each attribute as its raw bytes, by attribute name in any case.
         /// </summary>
         public Dictionary<string, List<object>> Properties { get; } = new Dictionary<string, List<object>>(StringComparer.OrdinalIgnoreCase);
+
+        public void Dispose()
+        {
+        }
     }
 
     /// <summary>
     /// Searches the whole naming context of the entry's server with Filter.
     /// </summary>
-    public class DirectorySearcher
+    public class DirectorySearcher : IDisposable
     {
         readonly DirectoryEntry searchRoot;
 
@@ -62,7 +67,7 @@ namespace ELOS
         /// Connects to the server anonymously and returns every entry below its naming context
         /// that matches Filter. A server that cannot be reached throws.
         /// </summary>
-        public List<SearchResult> FindAll()
+        public SearchResultCollection FindAll()
         {
             string server = searchRoot.Path.Substring("LDAP://".Length);
             string[] hostAndPort = server.Split(':');
@@ -76,7 +81,7 @@ namespace ELOS
                 LdapEntry rootDse = connection.Read("", new string[] { "namingContexts" }, null);
                 string namingContext = rootDse.getAttribute("namingContexts").StringValue;
 
-                List<SearchResult> results = new List<SearchResult>();
+                SearchResultCollection results = new SearchResultCollection();
                 LdapSearchResults found = connection.Search(namingContext, LdapConnection.SCOPE_SUB, Filter, null, false);
                 while (found.hasMore())
                 {
@@ -91,6 +96,20 @@ namespace ELOS
                     connection.Disconnect();
                 }
             }
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
+    /// <summary>
+    /// The entries found by DirectorySearcher.FindAll, read once the connection is closed.
+    /// </summary>
+    public class SearchResultCollection : List<SearchResult>, IDisposable
+    {
+        public void Dispose()
+        {
         }
     }
 
