@@ -2,9 +2,8 @@
 // PlatformNotSupportedException. A folder's rules are its DACL as SDDL text, for example
 // D:(A;OICI;FA;;;S-1-5-21-1721254763-462695806-1538882281-1101), kept in the folder's extended
 // attribute user.elos.acl; a folder without it has no rules. A DACL protected from inheritance
-// carries SDDL's P flag (D:P(...)). Rules are added, merged and removed
-// as Windows does. Only the members that ELOS calls are here; the real
-// System.Security.AccessControl types serve the rest.
+// carries SDDL's P flag (D:P(...)). Rules are added, merged and removed as Windows does. Only the
+// members that ELOS calls are here; the real System.Security.AccessControl types serve the rest.
 using System;
 using System.Collections.Generic;
 using System.Linq;
