@@ -76,11 +76,11 @@ namespace ELOS
                             foreach (SearchResult res in results)
                             {
                         
-                                ADGrouplist.Items.Add(res.GetDirectoryEntry().Name.ToString());
+                                ADGrouplist.Items.Add(res.GetDirectoryEntry().Name);
                                 // objectSid comes back as a binary SID. Converting it to the string form
                                 // lets it be compared with IdentityReference values, which are also read
                                 // as SecurityIdentifier further on.
-                                SID.Add(new SecurityIdentifier((byte[])res.GetDirectoryEntry().Properties["objectSid"][0], 0).Value.ToString());
+                                SID.Add(new SecurityIdentifier((byte[])res.GetDirectoryEntry().Properties["objectSid"][0], 0).Value);
                             }
                         }
                     }
@@ -90,7 +90,7 @@ namespace ELOS
                 {
                     listBox1.Items.Add("The servername entered is not correct or");
                     listBox1.Items.Add("there is no connection to the server");
-                    listBox1.Items.Add("Message from windows: " + ex.Message.ToString());
+                    listBox1.Items.Add("Message from windows: " + ex.Message);
                 }
             }
 
@@ -104,7 +104,7 @@ namespace ELOS
             {
                 ELOAdmin.Text = ADGrouplist.SelectedItem.ToString();
                 //Find selected indes and check against SID list to get back SID.
-                ELOAdminSID = SID[ADGrouplist.SelectedIndex].ToString();
+                ELOAdminSID = SID[ADGrouplist.SelectedIndex];
             }
 
             catch  //Minor catch if no items selected in group list
@@ -122,7 +122,7 @@ namespace ELOS
             {
                 ELOUser.Text = ADGrouplist.SelectedItem.ToString();
                 //Find selected indes and check against SID list to get back SID.
-                ELOUserSID = SID[ADGrouplist.SelectedIndex].ToString();
+                ELOUserSID = SID[ADGrouplist.SelectedIndex];
             }
 
             catch       // Minor catch if no items selected in group list
@@ -418,7 +418,7 @@ namespace ELOS
                 {
                     // Any failure while reading security is shown as its message, for example a
                     // path without read permission.
-                    listBox1.Items.Add(ex.Message.ToString());
+                    listBox1.Items.Add(ex.Message);
                 }
 
             }
@@ -503,7 +503,7 @@ namespace ELOS
             {
                 // A failure, for example a group picked without a SID or a folder that cannot
                 // be written, is shown as its message and the Correct button stays.
-                listBox1.Items.Add(ex.Message.ToString());
+                listBox1.Items.Add(ex.Message);
             }
         }
     }
