@@ -218,7 +218,7 @@ namespace ELOS
                     {
                         DirectorySecurity Dsecurity = Directory.GetAccessControl(ELOArchive.Text);
 
-                        AuthorizationRuleCollection rules = Dsecurity.GetAccessRules(true, true, typeof(System.Security.Principal.SecurityIdentifier));
+                        AuthorizationRuleCollection rules = Dsecurity.GetAccessRules(true, true, typeof(SecurityIdentifier));
                         //Test for archive, for correct AD user/groups and correct rights
                         if (rules.Count > 1)
                         {
@@ -255,7 +255,7 @@ namespace ELOS
 
                         //Test the global folder.
                         Dsecurity = Directory.GetAccessControl(ELOGobal.Text);
-                        rules = Dsecurity.GetAccessRules(true, true, typeof(System.Security.Principal.SecurityIdentifier));
+                        rules = Dsecurity.GetAccessRules(true, true, typeof(SecurityIdentifier));
                         // The global folder may carry at most two rules: one for the admin group
                         // and one for the user group, in either order. The two branches below
                         // cover each order; a missing rule counts as the wrong group.
@@ -445,7 +445,7 @@ namespace ELOS
                         // RemoveAccessRule can only take away explicit entries, so inheritance is
                         // turned off first, which drops the inherited ones.
                         dSecurity.SetAccessRuleProtection(true, false);
-                        AuthorizationRuleCollection AR = dSecurity.GetAccessRules(true, true, typeof(System.Security.Principal.SecurityIdentifier));
+                        AuthorizationRuleCollection AR = dSecurity.GetAccessRules(true, true, typeof(SecurityIdentifier));
 
                         //Clear all existing AD 
                         foreach (FileSystemAccessRule FSAR in AR)
@@ -472,7 +472,7 @@ namespace ELOS
                         DirectoryInfo dInfo = new DirectoryInfo(ELOGobal.Text);
                         DirectorySecurity dSecurity = dInfo.GetAccessControl();
                         dSecurity.SetAccessRuleProtection(true, false);
-                        AuthorizationRuleCollection AR = dSecurity.GetAccessRules(true, true, typeof(System.Security.Principal.SecurityIdentifier));
+                        AuthorizationRuleCollection AR = dSecurity.GetAccessRules(true, true, typeof(SecurityIdentifier));
 
                         //Clear all existing AD 
                         foreach (FileSystemAccessRule FSAR in AR)
