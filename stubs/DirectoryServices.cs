@@ -71,7 +71,7 @@ namespace ELOS
         {
             string server = searchRoot.Path.Substring("LDAP://".Length);
             string[] hostAndPort = server.Split(':');
-            int port = hostAndPort.Length > 1 ? int.Parse(hostAndPort[1]) : 389;
+            int port = hostAndPort.Length > 1 ? int.Parse(hostAndPort[1]) : LdapConnection.DEFAULT_PORT;
 
             LdapConnection connection = new LdapConnection();
             try
